@@ -51,7 +51,7 @@ namespace RegistryViewer
             {
                 lock (adminPrx)
                 {
-                    state = adminPrx.pingNode(name) ? ItemState.Up : ItemState.Down;
+                    state = adminPrx.pingNode(name) ? ItemState.Running : ItemState.Down;
                 }
             }
             catch (IcePack.NodeNotExistException nex)

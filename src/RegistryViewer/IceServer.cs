@@ -107,8 +107,8 @@ namespace RegistryViewer
                 {
                     currentState = adminPrx.getServerState(name);
                 }
-                state = currentState == IcePack.ServerState.Active ? ItemState.Up : ItemState.Down;
-                if ((state != oldState) && (state == ItemState.Up))
+                state = currentState == IcePack.ServerState.Active ? ItemState.Running : ItemState.Down;
+                if ((state != oldState) && (state == ItemState.Running))
                     // discover specific information which are only available for running servers
                     refresh();
             }
@@ -180,7 +180,7 @@ namespace RegistryViewer
             bool ret = false;
             try
             {
-                if (state == ItemState.Up)
+                if (state == ItemState.Running)
                 {
                     lock (adminPrx)
                     {

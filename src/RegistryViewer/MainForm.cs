@@ -747,7 +747,7 @@ namespace RegistryViewer
                     statusBar.Text= "IcePack-Node '" +
                                     item.name +
                                     "': is " +
-                                    (state==ItemState.UP ? "UP" : "DOWN") +
+                                    (state==ItemState.Running ? "UP" : "DOWN") +
                                     " - elapsed time: " + elapstr;
                 }
                 else if ( sender==nodeShutdown )

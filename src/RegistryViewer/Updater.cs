@@ -189,7 +189,7 @@ namespace RegistryViewer
                      * Expected upon closing, nothing to be done.
                      */
                 }
-                catch ( Exception ex )
+                catch ( System.Exception ex )
                 {
                     string msg= "The Ice Registry could not be reached:\r\n" +
                                 "Exception: " + ex.ToString() + "\r\n***" +
