@@ -198,7 +198,7 @@ namespace RegistryViewer
                                     "Error: " + "Exception in Updater",
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Error);
-                    mainForm.Invoke(notifyShutdown);
+                    mainForm.BeginInvoke(notifyShutdown);
                     stopped= true;
                 }
             }
