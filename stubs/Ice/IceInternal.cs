@@ -278,9 +278,14 @@ namespace IceInternal
 
         public byte readByte()
         {
+            return read(_reader.ReadByte);
+        }
+
+        private static T read<T>(System.Func<T> f)
+        {
             try
             {
-                return _reader.ReadByte();
+                return f();
             }
             catch(EndOfStreamException)
             {
@@ -295,26 +300,12 @@ namespace IceInternal
 
         public int readInt()
         {
-            try
-            {
-                return _reader.ReadInt32();
-            }
-            catch(EndOfStreamException)
-            {
-                throw new MarshalException("unexpected end of stream");
-            }
+            return read(_reader.ReadInt32);
         }
 
         public string readString()
         {
-            try
-            {
-                return _reader.ReadString();
-            }
-            catch(EndOfStreamException)
-            {
-                throw new MarshalException("unexpected end of stream");
-            }
+            return read(_reader.ReadString);
         }
 
         public string[] readStringSeq()
