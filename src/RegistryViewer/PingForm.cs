@@ -144,7 +144,6 @@ namespace RegistryViewer
         {
             while (startEvent.WaitOne())
             {
-                Interlocked.Exchange(ref running, 1);
                 failure = false;
                 loops = 0;
                 lock (admin)
@@ -169,7 +168,7 @@ namespace RegistryViewer
                                 System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                             Interlocked.Exchange(ref running, 0);
                             // close running form
-                            Invoke(notifyClose);
+                            BeginInvoke(notifyClose);
                             break;
                         }
                     };
@@ -192,6 +191,7 @@ namespace RegistryViewer
                 }
                 stopButton.Enabled = true;
                 stopButton.Focus(); // force change before thread changes it back
+                Interlocked.Exchange(ref running, 1);
                 startEvent.Set();
             }
             catch (System.Exception ex)

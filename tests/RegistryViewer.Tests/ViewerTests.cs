@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using IcePack;
@@ -109,6 +110,23 @@ namespace RegistryViewer.Tests
             viewer.ui(() => button("cancelButton").PerformClick());
             Assert.True(viewer.ui(() => !ping.Visible));
             Assert.False(viewer.closed.WaitOne(0));
+        }
+
+        [Fact]
+        public void APingLoopFailureWhileStopWaitsClosesThePingFormAndTheViewer()
+        {
+            viewer.click(PingRegistry, "");
+            Form ping = ViewerHost.waitForOpenForm("Ping Ice-Registry", 10000);
+            Func<string, Button> button = name => (Button)ping.Controls.Find(name, true)[0];
+            viewer.ui(() => button("startButton").PerformClick());
+            viewer.registry.server.destroy();
+            Form box = ViewerHost.waitForOpenForm("Error: Exception during Registry ping loop", 30000);
+            Assert.NotNull(box);
+            // Stop is clicked while the error is shown, as Windows lets it be, though Mono does not.
+            ping.BeginInvoke((Action)(() => typeof(PingForm).GetMethod("stopButtonClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(ping, new object[] { null, EventArgs.Empty })));
+            box.Invoke((Action)box.Close);
+            Assert.True(viewer.closed.WaitOne(30000));
         }
 
         [Fact]
