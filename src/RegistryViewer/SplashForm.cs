@@ -84,14 +84,19 @@ namespace RegistryViewer
         void pictureBoxPaint(object sender, PaintEventArgs e)
         {
             GraphicsPath path= new GraphicsPath();
+            FontFamily family= new FontFamily("Tahoma");
+            StringFormat format= new StringFormat();
             path.AddString(splashText,
-                           new FontFamily("Tahoma"),
+                           family,
                            1,
                            16,
                            new Point(0,0),
-                           new StringFormat());
+                           format);
+            family.Dispose();
+            format.Dispose();
 
             Region region= new Region(path);
+            path.Dispose();
 
             Graphics graph= e.Graphics;
             RectangleF bound= region.GetBounds(graph);
@@ -105,6 +110,7 @@ namespace RegistryViewer
             {
                 graph.FillRegion(solidBrush, region);
             }
+            region.Dispose();
         }
 
         #region Windows Form Designer generated code
