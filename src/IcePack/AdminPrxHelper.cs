@@ -53,7 +53,7 @@ namespace IcePack
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
-                    __cnt = __handleException(__ex.get(), __cnt);
+                    __rethrowException(__ex.get());
                 }
                 catch(Ice.LocalException __ex)
                 {
@@ -82,7 +82,7 @@ namespace IcePack
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
-                    __cnt = __handleException(__ex.get(), __cnt);
+                    __rethrowException(__ex.get());
                 }
                 catch(Ice.LocalException __ex)
                 {
@@ -421,7 +421,7 @@ namespace IcePack
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
-                    __cnt = __handleException(__ex.get(), __cnt);
+                    __rethrowException(__ex.get());
                 }
                 catch(Ice.LocalException __ex)
                 {

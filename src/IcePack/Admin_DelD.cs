@@ -39,7 +39,7 @@ public sealed class Admin_DelD : Ice.Object_DelD, Admin_Del
     public void addObject(Ice.ObjectPrx obj, Ice.Context __context)
     {
         Ice.Current current = new Ice.Current();
-        __initCurrent(current, "addObject", Ice.OperationMode.Nonmutating, __context);
+        __initCurrent(current, "addObject", Ice.OperationMode.Normal, __context);
         while(true)
         {
             IceInternal.Direct __direct = new IceInternal.Direct(current);
@@ -72,7 +72,7 @@ public sealed class Admin_DelD : Ice.Object_DelD, Admin_Del
     public void addObjectWithType(Ice.ObjectPrx obj, string type, Ice.Context __context)
     {
         Ice.Current current = new Ice.Current();
-        __initCurrent(current, "addObjectWithType", Ice.OperationMode.Nonmutating, __context);
+        __initCurrent(current, "addObjectWithType", Ice.OperationMode.Normal, __context);
         while(true)
         {
             IceInternal.Direct __direct = new IceInternal.Direct(current);
@@ -459,7 +459,7 @@ public sealed class Admin_DelD : Ice.Object_DelD, Admin_Del
     public void removeObject(Ice.ObjectPrx obj, Ice.Context __context)
     {
         Ice.Current current = new Ice.Current();
-        __initCurrent(current, "removeObject", Ice.OperationMode.Nonmutating, __context);
+        __initCurrent(current, "removeObject", Ice.OperationMode.Normal, __context);
         while(true)
         {
             IceInternal.Direct __direct = new IceInternal.Direct(current);

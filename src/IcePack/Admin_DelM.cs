@@ -36,7 +36,7 @@ public sealed class Admin_DelM : Ice.Object_DelM, Admin_Del
 
     public void addObject(Ice.ObjectPrx obj, Ice.Context __context)
     {
-        IceInternal.Outgoing __og = getOutgoing("addObject", Ice.OperationMode.Nonmutating, __context);
+        IceInternal.Outgoing __og = getOutgoing("addObject", Ice.OperationMode.Normal, __context);
         try
         {
             IceInternal.BasicStream __os = __og.ostr();
@@ -70,7 +70,7 @@ public sealed class Admin_DelM : Ice.Object_DelM, Admin_Del
 
     public void addObjectWithType(Ice.ObjectPrx obj, string type, Ice.Context __context)
     {
-        IceInternal.Outgoing __og = getOutgoing("addObjectWithType", Ice.OperationMode.Nonmutating, __context);
+        IceInternal.Outgoing __og = getOutgoing("addObjectWithType", Ice.OperationMode.Normal, __context);
         try
         {
             IceInternal.BasicStream __os = __og.ostr();
@@ -511,7 +511,7 @@ public sealed class Admin_DelM : Ice.Object_DelM, Admin_Del
 
     public void removeObject(Ice.ObjectPrx obj, Ice.Context __context)
     {
-        IceInternal.Outgoing __og = getOutgoing("removeObject", Ice.OperationMode.Nonmutating, __context);
+        IceInternal.Outgoing __og = getOutgoing("removeObject", Ice.OperationMode.Normal, __context);
         try
         {
             IceInternal.BasicStream __os = __og.ostr();
