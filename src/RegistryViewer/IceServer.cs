@@ -1,5 +1,4 @@
 using System;
-using SystemUtils = Utils;
 
 namespace RegistryViewer
 {
@@ -63,8 +62,8 @@ namespace RegistryViewer
                 envs = strBuilder.ToString();
                 string endpoint = IceRegistry.nodeEndpointsTable[descriptor.node];
                 node = descriptor.node;
-                host = SystemUtils.Net.getHost(endpoint);
-                hostName = SystemUtils.Net.getHostName(endpoint);
+                host = Utils.Net.getHost(endpoint);
+                hostName = Utils.Net.getHostName(endpoint);
             }
             catch (Exception)
             {

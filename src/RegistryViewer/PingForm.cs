@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
 using Ice;
-using SystemUtils = Utils;
 
 namespace RegistryViewer
 {
@@ -19,7 +18,7 @@ namespace RegistryViewer
         private Button stopButton;
 
         private IcePack.AdminPrx admin;
-        private SystemUtils.StopWatch sw;
+        private Utils.StopWatch sw;
 
         private Thread thread;
         private AutoResetEvent startEvent;
@@ -36,7 +35,7 @@ namespace RegistryViewer
         {
             InitializeComponent();
             this.admin = adminPrx;
-            this.sw = new SystemUtils.StopWatch();
+            this.sw = new Utils.StopWatch();
             this.thread = null;
             this.notifyClose = new CloseNotifier(this.closePingForm);
         }
