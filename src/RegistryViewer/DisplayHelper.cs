@@ -9,9 +9,9 @@ namespace RegistryViewer
         public static DisplayHelper currentView = null;
         public TreeNode node = null;
         public IceRegistryItem item = null;
-        public DisplayHelper(TreeNode nodeNode, IceRegistryItem nodeItem)
+        public DisplayHelper(TreeNode treeNode, IceRegistryItem nodeItem)
         {
-            node = nodeNode;
+            node = treeNode;
             item = nodeItem;
         }
 
@@ -39,8 +39,8 @@ namespace RegistryViewer
 
     class RegistryDisplayHelper : DisplayHelper
     {
-        public RegistryDisplayHelper(TreeNode nodeNode, IceRegistryItem nodeItem)
-            : base(nodeNode, nodeItem)
+        public RegistryDisplayHelper(TreeNode treeNode, IceRegistryItem nodeItem)
+            : base(treeNode, nodeItem)
         {
         }
 
@@ -78,8 +78,8 @@ namespace RegistryViewer
 
     class NodesCompositeDisplayHelper : DisplayHelper
     {
-        public NodesCompositeDisplayHelper(TreeNode nodeNode, IceRegistryItem nodeItem)
-            : base(nodeNode, nodeItem)
+        public NodesCompositeDisplayHelper(TreeNode treeNode, IceRegistryItem nodeItem)
+            : base(treeNode, nodeItem)
         {
         }
 
@@ -107,8 +107,8 @@ namespace RegistryViewer
     class NodeDisplayHelper : NodesCompositeDisplayHelper
     {
 
-        public NodeDisplayHelper(TreeNode nodeNode, IceRegistryItem nodeItem)
-            : base(nodeNode, nodeItem)
+        public NodeDisplayHelper(TreeNode treeNode, IceRegistryItem nodeItem)
+            : base(treeNode, nodeItem)
         {
         }
 
@@ -135,8 +135,8 @@ namespace RegistryViewer
 
     class ServersCompositeDisplayHelper : DisplayHelper
     {
-        public ServersCompositeDisplayHelper(TreeNode nodeNode, IceRegistryItem nodeItem)
-            : base(nodeNode, nodeItem)
+        public ServersCompositeDisplayHelper(TreeNode treeNode, IceRegistryItem nodeItem)
+            : base(treeNode, nodeItem)
         {
         }
 
@@ -177,8 +177,8 @@ namespace RegistryViewer
 
     class ServerDisplayHelper : ServersCompositeDisplayHelper
     {
-        public ServerDisplayHelper(TreeNode nodeNode, IceRegistryItem nodeItem)
-            : base(nodeNode, nodeItem)
+        public ServerDisplayHelper(TreeNode treeNode, IceRegistryItem nodeItem)
+            : base(treeNode, nodeItem)
         {
         }
 
@@ -213,8 +213,8 @@ namespace RegistryViewer
 
     class AdaptersCompositeDisplayHelper : DisplayHelper
     {
-        public AdaptersCompositeDisplayHelper(TreeNode nodeNode, IceRegistryItem nodeItem)
-            : base(nodeNode, nodeItem)
+        public AdaptersCompositeDisplayHelper(TreeNode treeNode, IceRegistryItem nodeItem)
+            : base(treeNode, nodeItem)
         {
         }
 
@@ -233,8 +233,8 @@ namespace RegistryViewer
 
     class AdapterDisplayHelper : AdaptersCompositeDisplayHelper
     {
-        public AdapterDisplayHelper(TreeNode nodeNode, IceRegistryItem nodeItem)
-            : base(nodeNode, nodeItem)
+        public AdapterDisplayHelper(TreeNode treeNode, IceRegistryItem nodeItem)
+            : base(treeNode, nodeItem)
         {
         }
 
