@@ -101,9 +101,9 @@ namespace RegistryViewer
             Graphics graph= e.Graphics;
             RectangleF bound= region.GetBounds(graph);
             float areaWidth= pictureBox.DisplayRectangle.Width;
-            float areaHeigh= pictureBox.DisplayRectangle.Height;
+            float areaHeight= pictureBox.DisplayRectangle.Height;
             float x= (areaWidth - bound.Width) / 2;
-            float y= (areaHeigh - bound.Height) / 4;
+            float y= (areaHeight - bound.Height) / 4;
 
             region.Translate(x, y);
             using( SolidBrush solidBrush= new SolidBrush(Color.DarkSlateBlue) )
