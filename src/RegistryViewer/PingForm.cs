@@ -170,7 +170,7 @@ namespace RegistryViewer
                             BeginInvoke(notifyClose);
                             break;
                         }
-                    };
+                    }
                     sw.stop();
                 }
                 time = sw.elapsed();
