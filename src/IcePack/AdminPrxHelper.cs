@@ -17,9 +17,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("addApplication");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.addApplication(descriptor, targets, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.addApplication(descriptor, targets, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -46,9 +46,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("addObject");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.addObject(obj, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.addObject(obj, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -75,9 +75,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("addObjectWithType");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.addObjectWithType(obj, type, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.addObjectWithType(obj, type, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -104,9 +104,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("addServer");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.addServer(node, name, path, libraryPath, descriptor, targets, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.addServer(node, name, path, libraryPath, descriptor, targets, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -133,9 +133,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("getAdapterEndpoints");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.getAdapterEndpoints(id, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.getAdapterEndpoints(id, __context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -161,9 +161,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("getAllAdapterIds");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.getAllAdapterIds(__context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.getAllAdapterIds(__context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -189,9 +189,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("getAllNodeNames");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.getAllNodeNames(__context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.getAllNodeNames(__context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -217,9 +217,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("getAllServerNames");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.getAllServerNames(__context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.getAllServerNames(__context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -245,9 +245,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("getServerActivation");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.getServerActivation(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.getServerActivation(name, __context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -273,9 +273,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("getServerDescription");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.getServerDescription(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.getServerDescription(name, __context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -301,9 +301,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("getServerPid");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.getServerPid(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.getServerPid(name, __context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -329,9 +329,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("getServerState");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.getServerState(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.getServerState(name, __context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -357,9 +357,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("pingNode");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.pingNode(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.pingNode(name, __context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -385,9 +385,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("removeApplication");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.removeApplication(descriptor, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.removeApplication(descriptor, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -414,9 +414,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("removeObject");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.removeObject(obj, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.removeObject(obj, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -443,9 +443,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("removeServer");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.removeServer(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.removeServer(name, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -472,9 +472,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("sendSignal");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.sendSignal(name, signal, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.sendSignal(name, signal, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -501,9 +501,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("setServerActivation");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.setServerActivation(name, mode, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.setServerActivation(name, mode, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -529,9 +529,9 @@ namespace IcePack
             {
                 try
                 {
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.shutdown(__context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.shutdown(__context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -558,9 +558,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("shutdownNode");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.shutdownNode(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.shutdownNode(name, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -587,9 +587,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("startServer");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    return __delBase.startServer(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    return __del.startServer(name, __context);
                 }
                 catch(IceInternal.NonRepeatable __ex)
                 {
@@ -615,9 +615,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("stopServer");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.stopServer(name, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.stopServer(name, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
@@ -644,9 +644,9 @@ namespace IcePack
                 try
                 {
                     __checkTwowayOnly("writeMessage");
-                    Ice.Object_Del __del = __getDelegate();
-                    Admin_Del __delBase = (Admin_Del)__del;
-                    __delBase.writeMessage(name, message, fd, __context);
+                    Ice.Object_Del __delBase = __getDelegate();
+                    Admin_Del __del = (Admin_Del)__delBase;
+                    __del.writeMessage(name, message, fd, __context);
                     return;
                 }
                 catch(IceInternal.NonRepeatable __ex)
